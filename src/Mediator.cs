@@ -102,8 +102,8 @@ namespace GALRILOR.GcmApi
 
         public void SendDebugMessage(string message)
         {
-            Action<string> gcmMessageReceived = this.DEBUG_MsgReceived;
-            if (gcmMessageReceived != null) gcmMessageReceived(message);
+            Action<string> handler = this.DEBUG_MsgReceived;
+            if (handler != null) handler(message);
         }
         #endregion
 
