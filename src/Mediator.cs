@@ -82,7 +82,7 @@ namespace GALRILOR.GcmApi
 
         public string ToDebugString()
         {
-            return string.Format("UnitsScalar name: {0}, {1}, m:{2}, c:{3}", this._usName, this._unitsStr, this._scalar.ToString(), this._offset.ToString());
+            return string.Format("UnitsScalar name: {0}, {1}, m:{2}, c:{3}", this._usName, this._unitsStr, this._scalar, this._offset);
         }
 
     }
