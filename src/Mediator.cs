@@ -50,7 +50,7 @@ namespace GALRILOR.GcmApi
         double _scalar;
         double _offset;
 
-        #region Accesors
+        #region Accessors
         public string UserScalarName
         {
             get { return _usName; }
